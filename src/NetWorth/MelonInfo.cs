@@ -1,0 +1,3 @@
+using MelonLoader;
+
+[assembly: MelonInfo(typeof(NetWorth.NetWorthCore), "Net Worth", "1.0.0", "DORVIREX")]
