@@ -46,7 +46,7 @@ namespace MelonLoader
 
     public static class MelonPreferences
     {
-        internal static readonly string File = Path.Combine("UserData", "MelonPreferences.cfg");
+        internal static readonly string FilePath = Path.Combine("UserData", "MelonPreferences.cfg");
 
         public static MelonPreferences_Category CreateCategory(string id, string displayName) => new(id);
     }
@@ -70,9 +70,9 @@ namespace MelonLoader
         // The key = value pairs of this category in the file.
         IEnumerable<KeyValuePair<string, string>> Saved()
         {
-            if (!System.IO.File.Exists(MelonPreferences.File)) yield break;
+            if (!File.Exists(MelonPreferences.FilePath)) yield break;
             string section = null;
-            foreach (var raw in System.IO.File.ReadAllLines(MelonPreferences.File))
+            foreach (var raw in File.ReadAllLines(MelonPreferences.FilePath))
             {
                 var line = raw.Trim();
                 int eq = line.IndexOf('=');
@@ -84,7 +84,7 @@ namespace MelonLoader
         public void SaveToFile(bool printMessage)
         {
             Directory.CreateDirectory("UserData");
-            System.IO.File.WriteAllLines(MelonPreferences.File,
+            File.WriteAllLines(MelonPreferences.FilePath,
                 _entries.Select(e => $"{e.Id} = {e.Value()}").Prepend($"[{_id}]"));
         }
     }
