@@ -55,30 +55,29 @@ namespace MelonLoader
     {
         readonly string _id;
         readonly List<(string Id, Func<object> Value)> _entries = new();
+        // The key = value pairs of this category in the file, read when the category is created.
+        readonly Dictionary<string, string> _saved = new();
 
-        internal MelonPreferences_Category(string id) { _id = id; }
-
-        public MelonPreferences_Entry<T> CreateEntry<T>(string id, T defaultValue, string displayName, string description)
+        internal MelonPreferences_Category(string id)
         {
-            var entry = new MelonPreferences_Entry<T> { Value = defaultValue };
-            var saved = Saved().FirstOrDefault(kv => kv.Key == id).Value;
-            if (saved != null) entry.Value = (T)Convert.ChangeType(saved, typeof(T));
-            _entries.Add((id, () => entry.Value));
-            return entry;
-        }
-
-        // The key = value pairs of this category in the file.
-        IEnumerable<KeyValuePair<string, string>> Saved()
-        {
-            if (!File.Exists(MelonPreferences.FilePath)) yield break;
+            _id = id;
+            if (!File.Exists(MelonPreferences.FilePath)) return;
             string section = null;
             foreach (var raw in File.ReadAllLines(MelonPreferences.FilePath))
             {
                 var line = raw.Trim();
                 int eq = line.IndexOf('=');
                 if (line.StartsWith("[")) section = line.Trim('[', ']');
-                else if (section == _id && eq > 0) yield return new(line[..eq].Trim(), line[(eq + 1)..].Trim());
+                else if (section == id && eq > 0) _saved[line[..eq].Trim()] = line[(eq + 1)..].Trim();
             }
+        }
+
+        public MelonPreferences_Entry<T> CreateEntry<T>(string id, T defaultValue, string displayName, string description)
+        {
+            var entry = new MelonPreferences_Entry<T> { Value = defaultValue };
+            if (_saved.TryGetValue(id, out var saved)) entry.Value = (T)Convert.ChangeType(saved, typeof(T));
+            _entries.Add((id, () => entry.Value));
+            return entry;
         }
 
         public void SaveToFile(bool printMessage)
