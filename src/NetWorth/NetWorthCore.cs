@@ -60,7 +60,7 @@ namespace NetWorth
             _markIndex = -1;
         }
 
-        static bool? _s2;
+        static bool? _schedule2Loaded;
 
         /// <summary>
         /// The result is cached on first call and never re-checked. An exception while scanning
@@ -68,7 +68,7 @@ namespace NetWorth
         /// </summary>
         static bool Schedule2Loaded()
         {
-            if (_s2 != null) return _s2.Value;
+            if (_schedule2Loaded != null) return _schedule2Loaded.Value;
             bool has = false;
             try
             {
@@ -76,7 +76,7 @@ namespace NetWorth
                     if (m?.Info != null && m.Info.Name == "Schedule 2.0") has = true;
             }
             catch { }
-            return (bool)(_s2 = has);
+            return (bool)(_schedule2Loaded = has);
         }
 
         public override void OnUpdate()
