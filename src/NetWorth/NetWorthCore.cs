@@ -226,8 +226,7 @@ namespace NetWorth
             }
 
             // milestone toast: a centre banner that fades
-            float now = Time.unscaledTime;
-            float age = now - _toastAt;
+            float age = Time.unscaledTime - _toastAt;
             if (age < 4f && _toast.Length > 0)
             {
                 // Fades in over the first 0.25 s and out over the last 0.5 s. At an age of 3.75
