@@ -82,7 +82,7 @@ namespace MelonLoader
 
         public void SaveToFile(bool printMessage)
         {
-            Directory.CreateDirectory("UserData");
+            Directory.CreateDirectory(Path.GetDirectoryName(MelonPreferences.FilePath));
             File.WriteAllLines(MelonPreferences.FilePath,
                 _entries.Select(e => $"{e.Id} = {e.Value()}").Prepend($"[{_id}]"));
         }
